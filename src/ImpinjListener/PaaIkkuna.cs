@@ -76,8 +76,10 @@ namespace ImpinjListener
                 case 3:
                     sokettiyhteys.Checked = true;
                     break;
+                default:
+                    vain_tagi.Checked = true;
+                    break;
             }
-            vain_tagi.Checked = true;
             nimea_tamaPC();
             // Ota käyttöön stays disabled until a watched field changes. Edits to those fields do
             // not take effect before it is pressed.

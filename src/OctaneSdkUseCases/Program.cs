@@ -13,6 +13,13 @@ namespace OctaneSdkUseCases
 		public static String READER_HOSTNAME;
     private static ImpinjReader lue_nyt;
 
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.Run(new PaaIkkuna());
+        }
+
         /// <summary>
         /// Builds, configures and starts a reader only while none is active. A second call during
         /// reading does nothing, so a changed READER_HOSTNAME takes effect only after
