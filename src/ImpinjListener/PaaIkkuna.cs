@@ -80,6 +80,8 @@ namespace ImpinjListener
                     vain_tagi.Checked = true;
                     break;
             }
+            GetPrivateProfileString("Impinj", "pilviosoite", "https://www.ajanotto.example/", Str, (uint)Str.Capacity, esim);
+            pilviosoite = Str.ToString();
             nimea_tamaPC();
             // Ota käyttöön stays disabled until a watched field changes. Edits to those fields do
             // not take effect before it is pressed.
@@ -767,13 +769,14 @@ namespace ImpinjListener
 
         static string kisan_kausi;
         static string kisan_ID;
+        static string pilviosoite;
         /// <summary>
-        /// Synchronous form POST to a fixed URL. Returns 0 on HTTP 200, -2 for another status that
-        /// did not throw, and -1 on WebException. The response text goes to Vastaus.
+        /// Synchronous form POST to the base URL of the INI key pilviosoite. Returns 0 on HTTP 200,
+        /// -2 for another status that did not throw, and -1 on WebException. The response text goes to Vastaus.
         /// </summary>
         public static int Postaus(string Haaste, out string Vastaus)
         {
-            string baseUrl = "https://www.ajanotto.example/";
+            string baseUrl = pilviosoite;
             StringBuilder sb = new StringBuilder();
             int palaute;
             HttpWebRequest wreq = (HttpWebRequest)HttpWebRequest.Create(baseUrl + "viexml.php");
