@@ -67,15 +67,18 @@ namespace ImpinjListener.Tests
             return tyyppi.GetMethod(nimi, Kaikki).Invoke(null, arvot);
         }
 
+        /// <summary>Waits up to 5 seconds for ehto to hold.</summary>
+        public static void Odota(Func<bool> ehto)
+        {
+            for (int i = 0; i < 100 && !ehto(); i++) Thread.Sleep(50);
+        }
+
         /// <summary>Waits for the PostMessage stand-in's n-th line.</summary>
         public static string Viesti(int n)
         {
-            for (int i = 0; i < 100; i++, Thread.Sleep(50))
-            {
-                var rivit = File.Exists(Ymparisto.Viestit) ? File.ReadAllLines(Ymparisto.Viestit) : new string[0];
-                if (rivit.Length >= n) return rivit[n - 1];
-            }
-            return "ei viestiä " + n;
+            var rivit = new string[0];
+            Odota(() => (rivit = File.Exists(Ymparisto.Viestit) ? File.ReadAllLines(Ymparisto.Viestit) : new string[0]).Length >= n);
+            return rivit.Length >= n ? rivit[n - 1] : "ei viestiä " + n;
         }
 
         public static string[] Lista(PaaIkkuna ikkuna)

@@ -19,11 +19,6 @@ namespace ImpinjListener.Tests
             Apu.Osa<Button>(ikkuna, nappi).PerformClick();
         }
 
-        static void Odota(Func<bool> ehto)
-        {
-            for (int i = 0; i < 100 && !ehto(); i++) System.Threading.Thread.Sleep(50);
-        }
-
         [Fact]
         public void Etsi_ExTime_lahettaa_kellonajan()
         {
@@ -181,7 +176,7 @@ namespace ImpinjListener.Tests
             try
             {
                 Connection.arvopit("127.0.0.1");
-                Odota(kuuntelija.Pending);
+                Apu.Odota(kuuntelija.Pending);
                 Assert.True(kuuntelija.Pending());
             }
             finally { kuuntelija.Stop(); }
