@@ -105,6 +105,8 @@ namespace ImpinjListener.Tests
         {
             Apu.Ohjelma.GetField("READER_HOSTNAME").SetValue(null, Apu.Osa<System.Windows.Forms.TextBox>(ikkuna, "ip_osoite").Text);
             Apu.Kutsu(Apu.Ohjelma, "Lukijan_ohjelma");
+            Apu.Odota(kuuntelija.Pending);
+            Assert.True(kuuntelija.Pending(), "lukijaa ei yhdistetty");
             kirjoittaja = new StreamWriter(kuuntelija.AcceptTcpClient().GetStream()) { AutoFlush = true };
         }
 

@@ -36,6 +36,9 @@ namespace ImpinjListener.Tests
         {
             using (var ikkuna = Apu.Ikkuna(Asetukset + "rutiini=1\n"))
             {
+                // With no reader at the address the start fails, and the next start connects anew.
+                Apu.Ohjelma.GetField("READER_HOSTNAME").SetValue(null, "127.0.0.1");
+                Assert.ThrowsAny<Exception>(() => Apu.Kutsu(Apu.Ohjelma, "Lukijan_ohjelma"));
                 using (var lukija = new Lukija())
                 {
                     lukija.Aloita(ikkuna);
@@ -176,8 +179,11 @@ namespace ImpinjListener.Tests
             try
             {
                 Connection.arvopit("127.0.0.1");
-                Apu.Odota(kuuntelija.Pending);
-                Assert.True(kuuntelija.Pending());
+                var ensimmainen = kuuntelija.AcceptTcpClient();
+                ensimmainen.ReceiveTimeout = 5000;
+                // The next call releases the reader of the previous one.
+                Connection.arvopit("127.0.0.1");
+                Assert.Equal(0, ensimmainen.GetStream().Read(new byte[1], 0, 1));
             }
             finally { kuuntelija.Stop(); }
         }

@@ -23,16 +23,17 @@ namespace OctaneSdkUseCases
             reader.ConnectionRestored += OnReaderConnectionRestored;
 		}
 
+        static ImpinjReader PC_lukija;
+
         public static void arvopit(String laitteen_osoite)
         {
-            ImpinjReader PC_lukija;
+            // The reader of the previous call is released before a new one takes its place.
+            if (PC_lukija != null) PC_lukija.Disconnect();
             PC_lukija= new ImpinjReader();
             // Handlers are attached before Connect so that a connection lost during or right after
             // connecting is still reported to them.
             PC_lukija.ConnectionLost += OnReaderConnectionLost;
             PC_lukija.ConnectionRestored += OnReaderConnectionRestored;
-            // The reader is not stored anywhere, so the caller gets no handle to stop or
-            // disconnect it later.
             PC_lukija.Connect(laitteen_osoite);
         }
 		/// <summary>

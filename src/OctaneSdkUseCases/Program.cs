@@ -30,6 +30,8 @@ namespace OctaneSdkUseCases
             if (lue_nyt == null)
             {
                 lue_nyt = new ImpinjReader();
+                try
+                {
                 lue_nyt.ConnectionLost += OnReaderConnectionLost;
                 lue_nyt.ConnectionRestored += OnReaderConnectionRestored;
                 lue_nyt.Connect(READER_HOSTNAME);
@@ -55,6 +57,16 @@ namespace OctaneSdkUseCases
 
                 // Start reading.
                 lue_nyt.Start();
+                }
+                catch
+                {
+                    // A reader that failed to connect or to take its settings is released, so
+                    // the next call builds a fresh one.
+                    ImpinjReader kesken = lue_nyt;
+                    lue_nyt = null;
+                    kesken.Disconnect();
+                    throw;
+                }
             }
         }
 
