@@ -93,6 +93,15 @@ namespace ImpinjListener.Tests
                 Napsauta(ikkuna, "suljeyhteys");
                 Napsauta(ikkuna, "testisanoma");
                 Assert.Equal(new[] { "Voit sulkea tämän lukijan ExTimessä", "ExTime ei ole avannut lukijaa" }, Apu.Lista(ikkuna).Skip(Apu.Lista(ikkuna).Length - 2));
+                // While ExTime is busy elsewhere nobody connects, and the wait ends after a minute.
+                var varaus = new TcpListener(IPAddress.Loopback, 1444);
+                varaus.Start();
+                using (varaus.AcceptTcpClient())
+                {
+                    varaus.Stop();
+                    Napsauta(ikkuna, "Avaasocket");
+                    Assert.Equal("ExTime ei avannut yhteyttä, salli yhteydet uudelleen", Apu.Lista(ikkuna).Last());
+                }
             }
         }
 

@@ -11,13 +11,14 @@ namespace ImpinjListener.Tests
     [Collection("Ohjelma")]
     public class PilviTestit
     {
-        /// <summary>The test as the results service: takes one POST and answers 200.</summary>
-        static Task<string> Palvelu(HttpListener palvelu)
+        /// <summary>The test as the results service: takes one POST and answers 200, or the status given.</summary>
+        static Task<string> Palvelu(HttpListener palvelu, int tila = 200)
         {
             return Task.Run(() =>
             {
                 var pyynto = palvelu.GetContext();
                 string runko = pyynto.Request.Url.AbsolutePath + "?" + new StreamReader(pyynto.Request.InputStream).ReadToEnd();
+                pyynto.Response.StatusCode = tila;
                 pyynto.Response.OutputStream.Write(Encoding.ASCII.GetBytes("OK"), 0, 2);
                 pyynto.Response.Close();
                 return runko;
@@ -55,7 +56,14 @@ namespace ImpinjListener.Tests
                 Apu.Osa<TextBox>(ikkuna, "testisiru").Text = "123";
                 Apu.Osa<Button>(ikkuna, "testisanoma").PerformClick();
                 Assert.True(vastaanotettu.Wait(5000));
-                Assert.Matches(@"&kisa=KISA1&data=<trackbox>N123;E[0-9:.]+;T84</trackbox>$", vastaanotettu.Result);
+                Assert.Matches(@"&kisa=KISA1&data=<trackbox>N123;E\d\d:\d\d:\d\d,\d\d\d;T84</trackbox>$", vastaanotettu.Result);
+                // Answers other than 200 leave no connection taken either.
+                for (int i = 0; i < 3; i++)
+                {
+                    vastaanotettu = Palvelu(palvelu, 202);
+                    Apu.Osa<Button>(ikkuna, "testisanoma").PerformClick();
+                    Assert.True(vastaanotettu.Wait(5000));
+                }
             }
         }
 

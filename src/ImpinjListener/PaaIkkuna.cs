@@ -628,7 +628,7 @@ namespace ImpinjListener
         }
 
         /// <summary>
-        /// Runs on the UI thread and blocks it, polling every 5 seconds with no timeout until a
+        /// Runs on the UI thread and blocks it, polling every 5 seconds for at most a minute until a
         /// client connects. Refresh is needed because no messages are pumped meanwhile.
         /// </summary>
         public void avaa_yhteys(Object sender, EventArgs e)
@@ -648,14 +648,20 @@ namespace ImpinjListener
             // stops afterwards.
             TcpListener Ex_laitos = new TcpListener(IPAddress.Any, 1444);
             Ex_laitos.Start();
-            while (!Ex_laitos.Pending())
+            int kierros = 0;
+            while (!Ex_laitos.Pending() && kierros++ < 12)
             {
                 Thread.Sleep(5000);
                 EX_LISTA.Items.Add("Ei vielä yhteyksiä.. ootellaan toiset 5 sekuntia");
                 EX_LISTA.Refresh();
             }
+            if (Ex_laitos.Pending())
+            {
             Ex_client = Ex_laitos.AcceptSocket();
             EX_LISTA.Items.Add("ExTime on avannut lukijayhteyden");
+            }
+            else
+                EX_LISTA.Items.Add("ExTime ei avannut yhteyttä, salli yhteydet uudelleen");
 
             UseWaitCursor = false;
             // Stopping the listener does not close the socket that was already accepted.
@@ -757,7 +763,7 @@ namespace ImpinjListener
                         // This local hides the static field kanava2. It is formatted as a number,
                         // so 'T' gives "T84".
                         byte kanava2 = (byte)testikanava.Text[0];
-                        string SAika = tavalliset_ajat.ToString("HH:mm:ss.")+tavalliset_ajat.Millisecond.ToString();
+                        string SAika = tavalliset_ajat.ToString("HH:mm:ss,fff", System.Globalization.CultureInfo.InvariantCulture);
                         string ChallengeKausi = string.Format("&kausi={0}&kisa={1}", kisan_kausi, kisan_ID);
                         string ChallengeRivi = string.Format("&data=<trackbox>N{0};E{1};T{2}</trackbox>", testisiru.Text, SAika, kanava2);
                         Postaus(ChallengeKausi + ChallengeRivi, out S_numero);
@@ -809,6 +815,8 @@ namespace ImpinjListener
                     sb.Append("00000;");
                     palaute = -2;
                  }
+                // Closing the response frees its connection for the next post.
+                response.Close();
             }
             catch (WebException e)
             {
