@@ -633,7 +633,7 @@ namespace ImpinjListener
             this.testisiru.Size = new System.Drawing.Size(112, 20);
             this.testisiru.TabIndex = 37;
             this.testisiru.Text = "tag nro";
-            this.testisiru.TextChanged += new System.EventHandler(this.textBox2_TextChanged);
+            this.testisiru.TextChanged += new System.EventHandler(this.testisiru_TextChanged);
             // 
             // testikanava
             // 

@@ -21,7 +21,7 @@ namespace ImpinjListener
         /// </summary>
         public PaaIkkuna()
         {
-            string esim;
+            string ini_tiedosto;
             StringBuilder Str = new StringBuilder(260);
             EventArgs e = new EventArgs();
             InitializeComponent();
@@ -30,19 +30,19 @@ namespace ImpinjListener
             Etsi(0, e);
             // The path is relative to the current working directory, not the executable's folder,
             // so a different start folder reads and writes a different INI.
-            esim= Directory.GetCurrentDirectory() + "\\ImpinjListener.ini";
-            GetPrivateProfileString("Impinj", "IP", "192.168.1.100", Str, (uint)Str.Capacity, esim);
+            ini_tiedosto= Directory.GetCurrentDirectory() + "\\ImpinjListener.ini";
+            GetPrivateProfileString("Impinj", "IP", "192.168.1.100", Str, (uint)Str.Capacity, ini_tiedosto);
             ip_osoite.Text = Str.ToString();
-            GetPrivateProfileString("Impinj", "listankoko", "32", Str, (uint)Str.Capacity, esim);
+            GetPrivateProfileString("Impinj", "listankoko", "32", Str, (uint)Str.Capacity, ini_tiedosto);
             LISTANKOKO.Text = Str.ToString();
             // alusta reallocates the list, so it always starts empty at the stored size.
             kl.alusta(int.Parse(LISTANKOKO.Text));
-            GetPrivateProfileString("Impinj", "aikaraja", "5", Str, (uint)Str.Capacity, esim);
+            GetPrivateProfileString("Impinj", "aikaraja", "5", Str, (uint)Str.Capacity, ini_tiedosto);
             AIKARAJA.Text = Str.ToString();
             // The window is in whole seconds. onko_tama multiplies it by 1000 because read times
             // are in milliseconds.
             aikaraja = ulong.Parse(AIKARAJA.Text);
-            GetPrivateProfileString("Impinj", "aikakanavat", "IIII", Str, (uint)Str.Capacity, esim);
+            GetPrivateProfileString("Impinj", "aikakanavat", "IIII", Str, (uint)Str.Capacity, ini_tiedosto);
             aikakanavat.Text = Str.ToString();
             // Characters 1 to 4 are the channel codes for antenna ports 1 to 4. A stored value
             // shorter than four characters throws here.
@@ -50,20 +50,20 @@ namespace ImpinjListener
             kanava2 = (byte)aikakanavat.Text[1];
             kanava3 = (byte)aikakanavat.Text[2];
             kanava4 = (byte)aikakanavat.Text[3];
-            GetPrivateProfileString("Impinj", "maskaus", "1", Str, (uint)Str.Capacity, esim);
+            GetPrivateProfileString("Impinj", "maskaus", "1", Str, (uint)Str.Capacity, ini_tiedosto);
             // Any nonzero number turns masking on.
             if (int.Parse(Str.ToString()) == 0)
             { bitti_maski.Checked = false; }
             else
             { bitti_maski.Checked = true; }
             maskaa_numero = bitti_maski.Checked;
-            GetPrivateProfileString("Impinj", "tulkinta", "0", Str, (uint)Str.Capacity, esim);
+            GetPrivateProfileString("Impinj", "tulkinta", "0", Str, (uint)Str.Capacity, ini_tiedosto);
             if (int.Parse(Str.ToString()) == 0)
             { koodaus_tapa.Checked = false; }
             else
             { koodaus_tapa.Checked = true; }
             koodaus_muoto = koodaus_tapa.Checked;
-            GetPrivateProfileString("Impinj", "rutiini", "0", Str, (uint)Str.Capacity, esim);
+            GetPrivateProfileString("Impinj", "rutiini", "0", Str, (uint)Str.Capacity, ini_tiedosto);
             toiminta_tapa = int.Parse(Str.ToString());
             switch (toiminta_tapa)
             {
@@ -80,7 +80,7 @@ namespace ImpinjListener
                     vain_tagi.Checked = true;
                     break;
             }
-            GetPrivateProfileString("Impinj", "pilviosoite", "https://www.ajanotto.example/", Str, (uint)Str.Capacity, esim);
+            GetPrivateProfileString("Impinj", "pilviosoite", "https://www.ajanotto.example/", Str, (uint)Str.Capacity, ini_tiedosto);
             pilviosoite = Str.ToString();
             nimea_tamaPC();
             // Ota käyttöön stays disabled until a watched field changes. Edits to those fields do
@@ -95,27 +95,27 @@ namespace ImpinjListener
         /// </summary>
         public void Poistu(Object sender, EventArgs e)
         {
-            string esim = Directory.GetCurrentDirectory() + "\\ImpinjListener.ini";
+            string ini_tiedosto = Directory.GetCurrentDirectory() + "\\ImpinjListener.ini";
             string laitaini = ip_osoite.Text;
-            WritePrivateProfileString("Impinj", "IP", laitaini, esim);
+            WritePrivateProfileString("Impinj", "IP", laitaini, ini_tiedosto);
             laitaini = LISTANKOKO.Text;
-            WritePrivateProfileString("Impinj", "listankoko", laitaini, esim);
+            WritePrivateProfileString("Impinj", "listankoko", laitaini, ini_tiedosto);
             laitaini = AIKARAJA.Text;
-            WritePrivateProfileString("Impinj", "aikaraja", laitaini, esim);
+            WritePrivateProfileString("Impinj", "aikaraja", laitaini, ini_tiedosto);
             laitaini = aikakanavat.Text;
-            WritePrivateProfileString("Impinj", "aikakanavat", laitaini, esim);
+            WritePrivateProfileString("Impinj", "aikakanavat", laitaini, ini_tiedosto);
             // The saved mode is toiminta_tapa, not the radio button state. Modes 1 to 3 are
             // restored at startup.
             laitaini = toiminta_tapa.ToString();
-            WritePrivateProfileString("Impinj", "rutiini", laitaini, esim);
+            WritePrivateProfileString("Impinj", "rutiini", laitaini, ini_tiedosto);
             if (bitti_maski.Checked == true)
-            { WritePrivateProfileString("Impinj", "maskaus", "1", esim); }
+            { WritePrivateProfileString("Impinj", "maskaus", "1", ini_tiedosto); }
             else
-            { WritePrivateProfileString("Impinj", "maskaus", "0", esim); }
+            { WritePrivateProfileString("Impinj", "maskaus", "0", ini_tiedosto); }
             if (koodaus_tapa.Checked == true)
-            { WritePrivateProfileString("Impinj", "tulkinta", "1", esim); }
+            { WritePrivateProfileString("Impinj", "tulkinta", "1", ini_tiedosto); }
             else
-            { WritePrivateProfileString("Impinj", "tulkinta", "0", esim); }
+            { WritePrivateProfileString("Impinj", "tulkinta", "0", ini_tiedosto); }
 
             Application.Exit();
         }
@@ -134,25 +134,25 @@ namespace ImpinjListener
             else
             {
               Program.Lukijan_lopetus();
-              string esim = Directory.GetCurrentDirectory() + "\\ImpinjListener.ini";
+              string ini_tiedosto = Directory.GetCurrentDirectory() + "\\ImpinjListener.ini";
               string laitaini = ip_osoite.Text;
-              WritePrivateProfileString("Impinj", "IP", laitaini, esim);
+              WritePrivateProfileString("Impinj", "IP", laitaini, ini_tiedosto);
               laitaini = LISTANKOKO.Text;
-              WritePrivateProfileString("Impinj", "listankoko", laitaini, esim);
+              WritePrivateProfileString("Impinj", "listankoko", laitaini, ini_tiedosto);
               laitaini = AIKARAJA.Text;
-              WritePrivateProfileString("Impinj", "aikaraja", laitaini, esim);
+              WritePrivateProfileString("Impinj", "aikaraja", laitaini, ini_tiedosto);
               laitaini = aikakanavat.Text;
-              WritePrivateProfileString("Impinj", "aikakanavat", laitaini, esim);
+              WritePrivateProfileString("Impinj", "aikakanavat", laitaini, ini_tiedosto);
               laitaini = toiminta_tapa.ToString();
-              WritePrivateProfileString("Impinj", "rutiini", laitaini, esim);
+              WritePrivateProfileString("Impinj", "rutiini", laitaini, ini_tiedosto);
               if (bitti_maski.Checked == true)
-              { WritePrivateProfileString("Impinj", "maskaus", "1", esim); }
+              { WritePrivateProfileString("Impinj", "maskaus", "1", ini_tiedosto); }
               else
-              { WritePrivateProfileString("Impinj", "maskaus", "0", esim); }
+              { WritePrivateProfileString("Impinj", "maskaus", "0", ini_tiedosto); }
               if (koodaus_tapa.Checked == true)
-              { WritePrivateProfileString("Impinj", "tulkinta", "1", esim); }
+              { WritePrivateProfileString("Impinj", "tulkinta", "1", ini_tiedosto); }
               else
-              { WritePrivateProfileString("Impinj", "tulkinta", "0", esim); }
+              { WritePrivateProfileString("Impinj", "tulkinta", "0", ini_tiedosto); }
             }
         }
 
@@ -202,14 +202,14 @@ namespace ImpinjListener
                         // Exactly one ExTime process is required because messages go to that
                         // process's main window. With zero or several matches, any earlier binding
                         // is left unchanged.
-                        var yetpp = Process.GetProcessesByName("ExTime");
-                        if (yetpp.Count() == 1)
+                        var prosessit = Process.GetProcessesByName("ExTime");
+                        if (prosessit.Count() == 1)
                         {
-                           ExTime_ohjelma = yetpp[0];
+                           ExTime_ohjelma = prosessit[0];
                            kelloaika_ExTimelle();
                            MessageBox.Show("ExTime löytyi, yhteys rakennettu", "ExTime");
                         }
-                        else if (yetpp.Count() > 1)
+                        else if (prosessit.Count() > 1)
                         {
                           MessageBox.Show("ExTime käynnistetty monta kertaa", "ExTime ongelmia");
                         }
@@ -233,14 +233,14 @@ namespace ImpinjListener
                 EX_LISTA.Items.Add("ExTimelle lukijan aika sekä taginumero");
                 if (ExTime_ohjelma == null)
                 {
-                    var yetpp = Process.GetProcessesByName("ExTime");
-                    if (yetpp.Count() == 1)
+                    var prosessit = Process.GetProcessesByName("ExTime");
+                    if (prosessit.Count() == 1)
                     {
-                        ExTime_ohjelma = yetpp[0];
+                        ExTime_ohjelma = prosessit[0];
                         kelloaika_ExTimelle();
                         MessageBox.Show("ExTime löytyi, yhteys rakennettu", "ExTime");
                     }
-                    else if (yetpp.Count() > 1)
+                    else if (prosessit.Count() > 1)
                     {
                         MessageBox.Show("ExTime käynnistetty monta kertaa", "ExTime ongelmia");
                     }
@@ -304,11 +304,11 @@ namespace ImpinjListener
         public void Etsi(Object sender, EventArgs e)
         {
             int v;
-            var yetpp = Process.GetProcessesByName("ExTime");
-            v=yetpp.Count();
+            var prosessit = Process.GetProcessesByName("ExTime");
+            v=prosessit.Count();
             if (v == 1)
             {
-                ExTime_ohjelma = yetpp[0];
+                ExTime_ohjelma = prosessit[0];
                 kelloaika_ExTimelle();
                 EX_LISTA.Items.Add("ExTime löytyi, yhteys rakennettu");
                 return;
@@ -496,21 +496,21 @@ namespace ImpinjListener
             // Microseconds per day (86,400,000,000). LastSeenTime.Utc is in microseconds, so
             // modulo and /1000 give milliseconds since UTC midnight. Manual and test sends use
             // local midnight instead.
-            ulong korjaa = 1000UL * 1000 * 60 * 60 * 24;
+            ulong vuorokausi = 1000UL * 1000 * 60 * 60 * 24;
             String teksti;
             try
             {
                 for (i = 0; i < report.Tags.Count; i++)
                 {
-                    ulong reportJson;
+                    ulong lukuaika;
                     uint TagID;
                     ulong numeroID;
 
-                    string maski = report.Tags[i].Epc.ToHexString();
+                    string epc = report.Tags[i].Epc.ToHexString();
                     if (koodaus_muoto == true)
-                    { numeroID = tagin_numero(maski); }
+                    { numeroID = tagin_numero(epc); }
                     else
-                    { numeroID = tagin_numero_hexana(maski); }
+                    { numeroID = tagin_numero_hexana(epc); }
 
                     // Keeps only the low 16 bits. For example, 70000 becomes 4464.
                     if (maskaa_numero == true)
@@ -519,13 +519,13 @@ namespace ImpinjListener
                     {
                         TagID = (uint)numeroID;
                     }
-                    reportJson = report.Tags[i].LastSeenTime.Utc;
-                    reportJson %= korjaa;
-                    reportJson /= 1000;
+                    lukuaika = report.Tags[i].LastSeenTime.Utc;
+                    lukuaika %= vuorokausi;
+                    lukuaika /= 1000;
                     // onko_tama returns false for a new tag, or for one whose latest read is older
                     // than the window. Each repeat moves the latest read forward, so a tag read
                     // without a pause stays suppressed. Tag 0 is always suppressed.
-                    if (!kl.onko_tama(TagID, reportJson))
+                    if (!kl.onko_tama(TagID, lukuaika))
                     {
                         switch (toiminta_tapa)
                         {
@@ -561,13 +561,13 @@ namespace ImpinjListener
                                 break;
                             case (2):
                                 if (ExTime_ohjelma != null)
-                                { PostMessage(ExTime_ohjelma.MainWindowHandle, 32895, (uint)reportJson, TagID); }
+                                { PostMessage(ExTime_ohjelma.MainWindowHandle, 32895, (uint)lukuaika, TagID); }
                                 break;
                             case (3):
                                 if (Ex_client != null)
                                 {
                                     // Sends a line such as "IMP-1234; 36000250\n".
-                                    teksti = string.Format("IMP-{0}; {1}\n", TagID, reportJson);
+                                    teksti = string.Format("IMP-{0}; {1}\n", TagID, lukuaika);
                                     Byte[] sendBytes = utf8.GetBytes(teksti);
                                     k = Ex_client.Send(sendBytes, 0, sendBytes.Length, SocketFlags.None);
                                 }
@@ -594,25 +594,25 @@ namespace ImpinjListener
                                             break;
                                     }
                                 }
-                                // This changes reportJson for the rest of this case only. The
+                                // This changes lukuaika for the rest of this case only. The
                                 // dedupe call has already used it.
                                 int ms, hh, mm, sek;
-                                ms = (int)(reportJson % 1000);
-                                reportJson /=1000;
-                                hh = (int)(reportJson / 3600);
-                                mm = (int)(reportJson / 60);
+                                ms = (int)(lukuaika % 1000);
+                                lukuaika /=1000;
+                                hh = (int)(lukuaika / 3600);
+                                mm = (int)(lukuaika / 60);
                                 mm-= 60*hh;
-                                sek = (int)(reportJson % 60);
+                                sek = (int)(lukuaika % 60);
                                 string SAika = string.Format("{0:d2}:{1:d2}:{2:d2},{3:d3}", hh, mm, sek, ms);
                                 // Values are put into the form body without URL encoding.
                                 string ChallengeKausi = string.Format("&kausi={0}&kisa={1}", kisan_kausi, kisan_ID);
                                 // pilvikanava is a byte, so it is formatted as a number. Channel
                                 // 'I' gives "T73".
                                 string ChallengeRivi = string.Format("&data=<trackbox>N{0};E{1};T{2}</trackbox>", TagID.ToString(), SAika, pilvikanava);
-                                string returnDataForm;
+                                string vastaus;
                                 // The POST runs synchronously inside the read callback, and the
                                 // response is ignored. Further reads wait until it finishes.
-                                Postaus(ChallengeKausi+ChallengeRivi, out returnDataForm);
+                                Postaus(ChallengeKausi+ChallengeRivi, out vastaus);
                                 break;
                         }
                     }
@@ -685,7 +685,7 @@ namespace ImpinjListener
             otatiedotkayttoon.Enabled = true;
         }
 
-        private void textBox2_TextChanged(object sender, EventArgs e)
+        private void testisiru_TextChanged(object sender, EventArgs e)
         {
             testisanoma.Enabled = true;
             otatiedotkayttoon.Enabled = true;
@@ -708,8 +708,8 @@ namespace ImpinjListener
                     if (ExTime_ohjelma != null)
                     {
                         numeroID = int.Parse(S_numero);
-                        byte kaanava = (byte)testikanava.Text[0];
-                        PostMessage(ExTime_ohjelma.MainWindowHandle, 32894, kaanava, (uint)numeroID);
+                        byte kanava = (byte)testikanava.Text[0];
+                        PostMessage(ExTime_ohjelma.MainWindowHandle, 32894, kanava, (uint)numeroID);
                     }
                     else
                     {
@@ -760,12 +760,11 @@ namespace ImpinjListener
                     }
                     else
                     {
-                        // This local hides the static field kanava2. It is formatted as a number,
-                        // so 'T' gives "T84".
-                        byte kanava2 = (byte)testikanava.Text[0];
+                        // It is formatted as a number, so 'T' gives "T84".
+                        byte pilvikanava = (byte)testikanava.Text[0];
                         string SAika = tavalliset_ajat.ToString("HH:mm:ss,fff", System.Globalization.CultureInfo.InvariantCulture);
                         string ChallengeKausi = string.Format("&kausi={0}&kisa={1}", kisan_kausi, kisan_ID);
-                        string ChallengeRivi = string.Format("&data=<trackbox>N{0};E{1};T{2}</trackbox>", testisiru.Text, SAika, kanava2);
+                        string ChallengeRivi = string.Format("&data=<trackbox>N{0};E{1};T{2}</trackbox>", testisiru.Text, SAika, pilvikanava);
                         Postaus(ChallengeKausi + ChallengeRivi, out S_numero);
                         break;
                     }
