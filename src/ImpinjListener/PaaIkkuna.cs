@@ -23,11 +23,10 @@ namespace ImpinjListener
         {
             string ini_tiedosto;
             StringBuilder Str = new StringBuilder(260);
-            EventArgs e = new EventArgs();
             InitializeComponent();
             // Looks for ExTime at startup. If it is not running, or is running more than once, a
             // message box appears before the form is shown.
-            Etsi(0, e);
+            Etsi(this, EventArgs.Empty);
             // The path is relative to the current working directory, not the executable's folder,
             // so a different start folder reads and writes a different INI.
             ini_tiedosto= Directory.GetCurrentDirectory() + "\\ImpinjListener.ini";
@@ -326,7 +325,6 @@ namespace ImpinjListener
         }
         public void kelloaika_ExTimelle()
         {
-            int ikiaika;
             byte kanava = (byte)'I';
             ulong kelloaika;
             DateTime kello;
@@ -336,10 +334,9 @@ namespace ImpinjListener
             // midnight. For example, 10:00:00.250 gives 36000250.
             kelloaika = ((ulong)kello.ToBinary() - (ulong)today.ToBinary());
             kelloaika /= 10000;
-            ikiaika = (int)kelloaika;
             // The channel byte goes into the upper 16 bits of wParam. For 'I' (0x49), wParam is
             // 0x490000. lParam holds the milliseconds.
-            PostMessage(ExTime_ohjelma.MainWindowHandle, 32893, (uint)kanava << 16, (uint)ikiaika);
+            PostMessage(ExTime_ohjelma.MainWindowHandle, 32893, (uint)kanava << 16, (uint)kelloaika);
         }
 
         /// <summary>
@@ -348,8 +345,7 @@ namespace ImpinjListener
         /// </summary>
         public void aseta_listan_koko(Object sender, EventArgs e)
         {
-            int testi =int.Parse(LISTANKOKO.Text);
-            kl.alusta(testi);
+            kl.alusta(int.Parse(LISTANKOKO.Text));
         }
 
         public void tyhjaa_lista(Object sender, EventArgs e)
@@ -362,7 +358,7 @@ namespace ImpinjListener
         /// </summary>
         public void testaa(Object sender, EventArgs e)
         {
-            int i, viimeinen, y, tunnit, minuutit, sekunnit, millit; ;
+            int i, viimeinen, y, tunnit, minuutit, sekunnit, millit;
             uint id;
             ulong AIKAVALI;
             UInt64 AIKAKESTO;
@@ -384,10 +380,10 @@ namespace ImpinjListener
                     y = (int)(AIKAVALI /1000);
                     // The time is milliseconds since midnight. For example, 45296789 gives
                     // 12:34:56,789, with minutes taken as total minutes minus 60 per hour.
-                    tunnit = (int)(y / 3600);
-                    minuutit = (int)(y / 60);
+                    tunnit = y / 3600;
+                    minuutit = y / 60;
                     minuutit -= 60 * tunnit;
-                    sekunnit = (int)y % 60;
+                    sekunnit = y % 60;
                     // Whole seconds between the first and the latest read of the tag within its
                     // window.
                     AIKAKESTO = kl.anna_kesto(i);
@@ -441,7 +437,7 @@ namespace ImpinjListener
                 k = lukuna[i];
                 if (k >= '0')
                 {
-                    k -= (uint)'0';
+                    k -= '0';
                     if (k > 9) { k = 0; }
                     n *= 10;
                     n += k;
@@ -490,9 +486,7 @@ namespace ImpinjListener
         /// </summary>
         public static void Luku_tapahtui(Impinj.OctaneSdk.ImpinjReader sender, Impinj.OctaneSdk.TagReport report)
         {
-            Encoding utf8 = Encoding.UTF8;
-            Encoding ascii = Encoding.ASCII;
-            int k, i;
+            int i;
             // Microseconds per day (86,400,000,000). LastSeenTime.Utc is in microseconds, so
             // modulo and /1000 give milliseconds since UTC midnight. Manual and test sends use
             // local midnight instead.
@@ -568,8 +562,8 @@ namespace ImpinjListener
                                 {
                                     // Sends a line such as "IMP-1234; 36000250\n".
                                     teksti = string.Format("IMP-{0}; {1}\n", TagID, lukuaika);
-                                    Byte[] sendBytes = utf8.GetBytes(teksti);
-                                    k = Ex_client.Send(sendBytes, 0, sendBytes.Length, SocketFlags.None);
+                                    Byte[] sendBytes = Encoding.UTF8.GetBytes(teksti);
+                                    Ex_client.Send(sendBytes, 0, sendBytes.Length, SocketFlags.None);
                                 }
                                     break;
                             case (4):
@@ -608,7 +602,7 @@ namespace ImpinjListener
                                 string ChallengeKausi = string.Format("&kausi={0}&kisa={1}", kisan_kausi, kisan_ID);
                                 // pilvikanava is a byte, so it is formatted as a number. Channel
                                 // 'I' gives "T73".
-                                string ChallengeRivi = string.Format("&data=<trackbox>N{0};E{1};T{2}</trackbox>", TagID.ToString(), SAika, pilvikanava);
+                                string ChallengeRivi = string.Format("&data=<trackbox>N{0};E{1};T{2}</trackbox>", TagID, SAika, pilvikanava);
                                 string vastaus;
                                 // The POST runs synchronously inside the read callback, and the
                                 // response is ignored. Further reads wait until it finishes.
@@ -742,13 +736,12 @@ namespace ImpinjListener
                     }
                     else
                     {
-                        Encoding utf8 = Encoding.UTF8;
                         numeroID = int.Parse(S_numero);
                         kelloaika = tavalliset_ajat.ToBinary();
                         kelloaika -= today.ToBinary();
                         kelloaika /= 10000;
                         string teksti = string.Format("IMP-{0}; {1}\n", numeroID, kelloaika);
-                        Byte[] sendBytes = utf8.GetBytes(teksti);
+                        Byte[] sendBytes = Encoding.UTF8.GetBytes(teksti);
                         Ex_client.Send(sendBytes, 0, sendBytes.Length, SocketFlags.None);
                     }
                     break;
@@ -781,10 +774,9 @@ namespace ImpinjListener
         /// </summary>
         public static int Postaus(string Haaste, out string Vastaus)
         {
-            string baseUrl = pilviosoite;
             StringBuilder sb = new StringBuilder();
             int palaute;
-            HttpWebRequest wreq = (HttpWebRequest)HttpWebRequest.Create(baseUrl + "viexml.php");
+            HttpWebRequest wreq = (HttpWebRequest)HttpWebRequest.Create(pilviosoite + "viexml.php");
 
             ASCIIEncoding encoding = new ASCIIEncoding();
             // ASCIIEncoding turns non-ASCII characters into '?'.
@@ -879,8 +871,6 @@ namespace ImpinjListener
                     }
                     else
                     {
-                        Encoding utf8 = Encoding.UTF8;
-                        Encoding ascii = Encoding.ASCII;
                         long kelloaika;
                         DateTime tavalliset_ajat = DateTime.Now;
                         DateTime today = DateTime.Today;
@@ -889,7 +879,7 @@ namespace ImpinjListener
                         kelloaika /= 10000;
                         
                         string teksti = string.Format("IMP-{0}; {1}\n", numeroID, kelloaika);
-                        Byte[] sendBytes = utf8.GetBytes(teksti);
+                        Byte[] sendBytes = Encoding.UTF8.GetBytes(teksti);
                         Ex_client.Send(sendBytes, 0, sendBytes.Length, SocketFlags.None);
                     }
                     break;
@@ -916,7 +906,6 @@ namespace ImpinjListener
         /// </summary>
         public void ota_kayttoon(Object sender, EventArgs e)
         {
-            string laitaini = aikakanavat.Text;
             kanava1 = (byte)aikakanavat.Text[0];
             kanava2 = (byte)aikakanavat.Text[1];
             kanava3 = (byte)aikakanavat.Text[2];

@@ -40,8 +40,7 @@ namespace OctaneSdkUseCases
                 // Antenna port and seen time must be reported because Luku_tapahtui maps the port
                 // to a timing channel and takes the read time from LastSeenTime.
                 report.IncludeAntennaPortNumber = true;
-                ReaderMode halumode;
-                halumode = settings.ReaderMode = ReaderMode.MaxThroughput;
+                settings.ReaderMode = ReaderMode.MaxThroughput;
                 report.IncludeSeenTime = true;
                 report.IncludeChannel = true;
                 settings.SearchMode = SearchMode.DualTarget;
