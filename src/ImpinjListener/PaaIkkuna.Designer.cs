@@ -26,7 +26,7 @@ namespace ImpinjListener
         private static int toiminta_tapa = 0;
         private static bool maskaa_numero = false;
         private static bool koodaus_muoto;
-        private static uint ISOLUKU = 4294967295;
+        private static uint ISOLUKU = uint.MaxValue;
         private static Socket Ex_client = null;
         public class kiertolista
         {

@@ -333,7 +333,7 @@ namespace ImpinjListener
             // The difference is in 100 ns ticks, and dividing by 10000 gives milliseconds since
             // midnight. For example, 10:00:00.250 gives 36000250.
             kelloaika = ((ulong)kello.ToBinary() - (ulong)today.ToBinary());
-            kelloaika /= 10000;
+            kelloaika /= TimeSpan.TicksPerMillisecond;
             // The channel byte goes into the upper 16 bits of wParam. For 'I' (0x49), wParam is
             // 0x490000. lParam holds the milliseconds.
             PostMessage(ExTime_ohjelma.MainWindowHandle, 32893, (uint)kanava << 16, (uint)kelloaika);
@@ -716,7 +716,7 @@ namespace ImpinjListener
                     // in Luku_tapahtui.
                     kelloaika = tavalliset_ajat.ToBinary();
                     kelloaika -= today.ToBinary();
-                    kelloaika /= 10000;
+                    kelloaika /= TimeSpan.TicksPerMillisecond;
                     if (ExTime_ohjelma != null)
                     {
                         numeroID = int.Parse(S_numero);
@@ -739,7 +739,7 @@ namespace ImpinjListener
                         numeroID = int.Parse(S_numero);
                         kelloaika = tavalliset_ajat.ToBinary();
                         kelloaika -= today.ToBinary();
-                        kelloaika /= 10000;
+                        kelloaika /= TimeSpan.TicksPerMillisecond;
                         string teksti = string.Format("IMP-{0}; {1}\n", numeroID, kelloaika);
                         Byte[] sendBytes = Encoding.UTF8.GetBytes(teksti);
                         Ex_client.Send(sendBytes, 0, sendBytes.Length, SocketFlags.None);
@@ -876,7 +876,7 @@ namespace ImpinjListener
                         DateTime today = DateTime.Today;
                         kelloaika = tavalliset_ajat.ToBinary();
                         kelloaika -= today.ToBinary();
-                        kelloaika /= 10000;
+                        kelloaika /= TimeSpan.TicksPerMillisecond;
                         
                         string teksti = string.Format("IMP-{0}; {1}\n", numeroID, kelloaika);
                         Byte[] sendBytes = Encoding.UTF8.GetBytes(teksti);
