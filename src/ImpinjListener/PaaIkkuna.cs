@@ -753,7 +753,7 @@ namespace ImpinjListener
                     }
                     else
                     {
-                        // It is formatted as a number, so 'T' gives "T84".
+                        // pilvikanava is a byte, so it is formatted as a number. 'T' gives "T84".
                         byte pilvikanava = (byte)testikanava.Text[0];
                         string SAika = tavalliset_ajat.ToString("HH:mm:ss,fff", System.Globalization.CultureInfo.InvariantCulture);
                         string ChallengeKausi = string.Format("&kausi={0}&kisa={1}", kisan_kausi, kisan_ID);
